@@ -193,6 +193,7 @@ CreateBalls(ballCount);
             // The new head takes the old head's x, so the snake only steps back vertically.
             newHeadPosition.x = headPosition.x;
 
+            SetMainBall();
             mainBall.movementController.Position_Visual = newHeadPosition;
 
             
@@ -200,7 +201,6 @@ CreateBalls(ballCount);
             points[0] = newHeadPosition;
 
             UpdateSnake();
-            SetMainBall();
         }
 
         return true;

@@ -147,9 +147,9 @@ public class GameController : MonoBehaviour
         Time.timeScale = 0.0001f;
         // The time scale is set to 0.0001 first so iTween still moves the panel. Multiplying by it
         // turns half a second of real time into scaled time: 0.5 * 0.0001 = 0.00005 scaled
-        // seconds, which is about 0.5 s on the clock.
+        // seconds, which is about 0.5 s on the clock. Invoke runs on scaled time too.
         iTween.ScaleTo(StartGameUI, Vector3.one, 0.5f * Time.timeScale);
-        Invoke("DesablePauseUI", 0.5f);
+        Invoke("DesablePauseUI", 0.5f * Time.timeScale);
     }
     void DesablePauseUI()
     {
