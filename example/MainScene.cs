@@ -11,12 +11,13 @@ using UnityEngine.UI;
 public static class MainScene
 {
     /// <summary>
-    /// Registers and loads scene "main", in a frame of its own.
+    /// Registers and loads scene "main", then runs its first frame.
     /// </summary>
     public static void Load()
     {
         SceneManager.AddScene("main", Build);
         SceneManager.LoadScene("main");
+        Engine.Frame();
         Engine.Frame();
     }
 
