@@ -95,11 +95,6 @@ namespace UnityEngine
             return new Vector3(a.x * d, a.y * d, a.z * d);
         }
 
-        public static Vector3 operator *(float d, Vector3 a)
-        {
-            return a * d;
-        }
-
         public override string ToString()
         {
             return string.Format("({0:0.00}, {1:0.00})", x, y);
