@@ -215,7 +215,7 @@ public class GameController : MonoBehaviour
     public void ButtonRestart()
     {
         SoundManager.Instance.PlaySound(0);
-        Invoke("ContinueGame",0.2f);
+        Invoke("ContinueGame",0.2f * Time.timeScale);
     }
     public void ButtonHomeShare()
     {

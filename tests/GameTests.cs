@@ -286,6 +286,14 @@ public class GameTests
         Run(5);
         Assert.True(played == null);
         Assert.False(Game.StartGameUI.activeSelf);
+
+        Game.ButtonPause();
+        Run(40);
+        played = Game;
+        Game.ButtonRestart();
+        Run(2);
+        Assert.True(played == null);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
