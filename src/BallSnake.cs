@@ -326,10 +326,8 @@ CreateBalls(ballCount);
 
                 if (lengthOfSegment > 0)
                 {
-                    Vector3 diff =
-                        endPosition - startPosition;
-                    Vector3 perpendicular =
-                        diff.normalized;
+                    Vector3 segmentDirection =
+                        direction.normalized;
 
                     Vector3 interpolationPosition = startPosition;
                     for (;
@@ -338,7 +336,7 @@ CreateBalls(ballCount);
                         ++currentBallIndex)
                     {
                         interpolationPosition +=
-                            perpendicular * distanceToTravel;
+                            segmentDirection * distanceToTravel;
 
                         lengthOfSegment -=
                             distanceToTravel;
