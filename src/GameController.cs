@@ -260,15 +260,14 @@ public class GameController : MonoBehaviour
         intentObject.Call<AndroidJavaObject>("setAction", Intentclass.GetStatic<string>("ACTION_SEND"));
 
         var uriClass = new AndroidJavaClass("android.net.Uri");
-        var fileObject = new AndroidJavaClass("java.io.File");
-        var fileObject2 = new AndroidJavaObject("java.io.File", path);
-        var imageuri = uriClass.CallStatic<AndroidJavaObject>("fromFile", fileObject2);
+        var fileObject = new AndroidJavaObject("java.io.File", path);
+        var imageuri = uriClass.CallStatic<AndroidJavaObject>("fromFile", fileObject);
 
         intentObject.Call<AndroidJavaObject>("putExtra", Intentclass.GetStatic<string>("EXTRA_TEXT"), ShareMsg);
         intentObject.Call<AndroidJavaObject>("setType", "image/png");
 
 
-        bool fileExist = fileObject2.Call<bool>("exists");
+        bool fileExist = fileObject.Call<bool>("exists");
 
         Debug.Log("File exist : " + fileExist);
         // The text and the image/png type are always set. The image is attached only when the file
@@ -370,7 +369,7 @@ public struct HSBColor
         // The hue is scaled from degrees to 0..1. For example, (1, 0.5, 0) gives 30 degrees, so h
         // = 30 / 360 ≈ 0.083, s = 1 and b = 1.
         temp.h *= 1f / 360f;
-        temp.s = (dif / max) * 1f;
+        temp.s = dif / max;
         temp.b = max;
 
         return temp;
