@@ -28,11 +28,11 @@ public class BallFxFactory : Pool<BallFx>
 
     public BallFx CreateBallFx()
     {
-        BallFx newBlockFx = CreatePoolInstance();
+        BallFx newBallFx = CreatePoolInstance();
         // Only the parent is set here. Callers place the effect afterwards, as Block does with the
         // block's position.
-        newBlockFx.transform.SetParent(blockFxsRoot, false);
-        return newBlockFx;
+        newBallFx.transform.SetParent(blockFxsRoot, false);
+        return newBallFx;
     }
 
     private void OnDestroy()

@@ -85,7 +85,7 @@ public class Block : SpawnItem
         if (collisionNormal.y > 0)
         {
             float x = Mathf.Abs(collisionNormal.x);
-            if (x < Mathf.Abs((collisionNormal.y)))
+            if (x < Mathf.Abs(collisionNormal.y))
             {
                 if (collision.collider.tag == "Ball")
                 {
